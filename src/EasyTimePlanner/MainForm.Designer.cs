@@ -426,8 +426,8 @@ namespace EasyTimePlanner
 			resources.ApplyResources(this, "$this");
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.BackColor = System.Drawing.SystemColors.InactiveCaptionText;
-			this.Controls.Add(this.mainMenu);
 			this.Controls.Add(this.crossSplitter1);
+			this.Controls.Add(this.mainMenu);
 			this.DoubleBuffered = true;
 			this.KeyPreview = true;
 			this.MainMenuStrip = this.mainMenu;

@@ -1,0 +1,101 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace EasyTimePlanner.Tests
+{
+    public class MenuTests
+    {
+        private static void Complete(int pane, int index)
+        {
+            TaskListBox list = App.List(App.Pane(pane));
+            App.Run(() => { list.Focus(); list.SelectedIndex = index; });
+            App.Key(list, Keys.Space);
+        }
+
+        [Fact]
+        public void UndoAndRedoSpanChangesInTwoPanes()
+        {
+            TaskPane p1 = App.Pane(1), p2 = App.Pane(2);
+            App.Run(() => { p1.Bind(new[] { App.Task("a") }); p2.Bind(new[] { App.Task("b") }); });
+            Complete(1, 0);
+            Complete(2, 0);
+            Assert.True(App.Run(() => p1.Tasks[0].Completed && p2.Tasks[0].Completed));
+
+            App.Click("miUndo");
+            Assert.True(App.Run(() => p1.Tasks[0].Completed && !p2.Tasks[0].Completed));
+            App.Click("miUndo");
+            Assert.False(App.Run(() => p1.Tasks[0].Completed));
+            App.Click("miRedo");
+            Assert.True(App.Run(() => p1.Tasks[0].Completed && !p2.Tasks[0].Completed));
+        }
+
+        [Fact]
+        public void UndoAndRedoAreDisabledOnlyWhileTheMenuIsOpenWithNothingToDo()
+        {
+            ToolStripMenuItem edit = App.Get<ToolStripMenuItem>("miEdit");
+            ToolStripMenuItem undo = App.Get<ToolStripMenuItem>("miUndo");
+            ToolStripMenuItem redo = App.Get<ToolStripMenuItem>("miRedo");
+            App.Run(() => UndoManager.Instance.Reset());
+            App.Run(() => edit.ShowDropDown());
+            Assert.False(App.Run(() => undo.Enabled || redo.Enabled));
+            App.Run(() => edit.HideDropDown());
+            Assert.True(App.Run(() => undo.Enabled && redo.Enabled));
+
+            App.Run(() => App.Pane(1).Bind(new[] { App.Task("a") }));
+            Complete(1, 0);
+            App.Run(() => edit.ShowDropDown());
+            Console.WriteLine("DBG " + App.Run(() => undo.Enabled + " " + redo.Enabled + " " + UndoManager.Instance.CanUndo + " " + UndoManager.Instance.CanRedo + " " + App.Pane(1).Tasks[0].Completed));
+            Assert.True(App.Run(() => undo.Enabled && !redo.Enabled));
+            App.Run(() => edit.HideDropDown());
+        }
+
+        [Fact]
+        public void DeleteCompletedEmptiesAllPanesAfterConfirmingAndUndoesInOneStep()
+        {
+            App.Run(() =>
+            {
+                for (int n = 1; n <= 4; n++)
+                    App.Pane(n).Bind(new[] { App.Task("done " + n, true), App.Task("open " + n) });
+            });
+            App.Run(() =>
+            {
+                App.Answer("MessageBoxForm", f => f.DialogResult = DialogResult.Cancel);
+                App.Get<ToolStripMenuItem>("miDeleteCompleted").PerformClick();
+            });
+            Assert.Equal(8, App.Run(() => Enumerable.Range(1, 4).Sum(n => App.Pane(n).Tasks.Length)));
+
+            App.Run(() =>
+            {
+                App.Answer("MessageBoxForm", f => f.DialogResult = DialogResult.OK);
+                App.Get<ToolStripMenuItem>("miDeleteCompleted").PerformClick();
+            });
+            Assert.True(App.Run(() => Enumerable.Range(1, 4).All(n => App.Pane(n).Tasks.Single().Title == "open " + n)));
+
+            App.Click("miUndo");
+            Assert.True(App.Run(() => Enumerable.Range(1, 4).All(n => App.Pane(n).Tasks.Length == 2)));
+        }
+
+        [Fact]
+        public void FontMenuStepsBetweenSixAndTwentyPointsAndSavesTheSize()
+        {
+            Func<float> size = () => App.Run(() => App.Pane(1).Font.SizeInPoints);
+            App.Click("miRestoreDefault");
+            Assert.Equal(8f, size());
+            for (int i = 0; i < 15; i++) App.Click("miIncreaseFont");
+            Assert.Equal(20f, size());
+            for (int i = 0; i < 15; i++) App.Click("miDecreaseFont");
+            Assert.Equal(6f, size());
+            Assert.Equal(6f, App.Run(() => App.Pane(4).Font.SizeInPoints));
+            App.Click("miRestoreDefault");
+            Assert.Equal(8f, size());
+
+            App.Key(App.List(App.Pane(1)), Keys.Escape);
+            App.WaitFor(() => !App.Form.Visible);
+            App.Restore();
+            Assert.Equal(8f, Settings.Load(Common.ApplicationSettingsPath).FontSize);
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+using System.Collections;
+using System.Drawing.Printing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace EasyTimePlanner.Tests
+{
+    public class PrintTests
+    {
+        /// <summary>
+        /// Opens Print preview with the given tasks in the top left quadrant and returns how many
+        /// pages it laid out.
+        /// </summary>
+        private static int PreviewPages(int tasks)
+        {
+            return App.Run(() =>
+            {
+                App.Pane(1).Bind(Enumerable.Range(0, tasks).Select(i => App.Task("task " + i)).ToArray());
+                for (int n = 2; n <= 4; n++) App.Pane(n).Bind(new[] { App.Task("one") });
+                int pages = -1;
+                App.Answer("PrintPreviewDialog", f =>
+                {
+                    pages = ((ICollection)typeof(MainForm).GetField("_printPages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(App.Form)).Count;
+                    f.Close();
+                });
+                App.Get<ToolStripMenuItem>("miPrintPreview").PerformClick();
+                return pages;
+            });
+        }
+
+        [Fact]
+        public void PreviewShowsOnePageForAFewTasksAndMoreWhenAQuadrantOverflows()
+        {
+            Assert.Equal(1, PreviewPages(3));
+            Assert.Equal(2, PreviewPages(35));
+        }
+
+        [Fact]
+        public void PageSetupOpensWithThePrinterAndCancelKeepsTheMargins()
+        {
+            PageSettings page = App.Run(() => App.Get<PageSetupDialog>("pageSetupDialog").PageSettings);
+            bool opened = false;
+            App.Run(() =>
+            {
+                App.Answer(null, f => { opened = true; f.DialogResult = DialogResult.Cancel; });
+                App.Get<ToolStripMenuItem>("miPrinterSetup").PerformClick();
+            });
+            Assert.True(opened);
+            Assert.Equal(39, App.Run(() => page.Margins.Left));
+        }
+
+        [Fact]
+        public void TheCaptionShowsTheRegistrationStatus()
+        {
+            Microsoft.Win32.RegistryKey key = (Microsoft.Win32.RegistryKey)typeof(RegHelper).GetMethod("GetRegInfoKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+            string product = typeof(MainForm).Assembly.GetCustomAttribute<System.Reflection.AssemblyProductAttribute>().Product;
+            string ticker = (string)typeof(RegHelper).GetProperty("TickerValueName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            string caption = App.Run(() => { App.Call("UpdateMainWindowCaption"); return App.Form.Text; });
+            Assert.Equal(product + " - " + Local.RegStatusUnregistered, caption);
+
+            key.SetValue(ticker, DateTime.Now.AddDays(-16).Ticks.ToString());
+            try
+            {
+                caption = App.Run(() => { App.Call("UpdateMainWindowCaption"); return App.Form.Text; });
+                Assert.Equal(product + " - " + Local.RegStatusUnregistered + ", " + Local.RegStatusTrialExpired, caption);
+            }
+            finally
+            {
+                key.SetValue(ticker, DateTime.Now.Ticks.ToString());
+            }
+        }
+    }
+}

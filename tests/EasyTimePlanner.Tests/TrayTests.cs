@@ -1,0 +1,107 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using Xunit;
+
+namespace EasyTimePlanner.Tests
+{
+    public class TrayTests
+    {
+        [DllImport("User32.dll")]
+        private static extern bool RegisterHotKey(IntPtr hWnd, int id, uint fsModifiers, Keys vk);
+
+        [DllImport("User32.dll")]
+        private static extern bool UnregisterHotKey(IntPtr hWnd, int id);
+
+        private static string TrayMenuText()
+        {
+            return App.Run(() =>
+            {
+                ToolStripMenuItem show = App.Get<ToolStripMenuItem>("miShow");
+                App.Call("contextMenu_Opening", App.Get<ContextMenuStrip>("contextMenu"), new CancelEventArgs());
+                return show.Text;
+            });
+        }
+
+        [Fact]
+        public void EscapeMinimizeAndCloseHideToTheTrayAndSave()
+        {
+            File.Delete(Common.ApplicationDataPath);
+            App.Key(App.List(App.Pane(1)), Keys.Escape);
+            App.WaitFor(() => !App.Form.Visible);
+            Assert.True(File.Exists(Common.ApplicationDataPath));
+            Assert.Equal(Local.Show, TrayMenuText());
+            App.Restore();
+            Assert.Equal(Local.Hide, TrayMenuText());
+
+            // Minimizing, then the tray menu's Show / Hide.
+            App.Run(() => { App.Form.WindowState = FormWindowState.Minimized; });
+            App.WaitFor(() => !App.Form.Visible);
+            App.Click("miShow");
+            App.WaitFor(() => App.Form.Visible && App.Form.WindowState == FormWindowState.Normal);
+
+            // Closing with "minimize on close" set, then the global hotkey's WM_HOTKEY.
+            App.Run(() => { App.Form.Settings.MinimizOnClose = true; App.Form.Close(); });
+            App.WaitFor(() => !App.Form.Visible);
+            App.Run(() => { App.Form.Settings.MinimizOnClose = false; });
+            Program.SendMessage(App.Run(() => App.Form.Handle), 0x0312, IntPtr.Zero, IntPtr.Zero);
+            App.WaitFor(() => App.Form.Visible);
+            Assert.False(App.Form.IsDisposed);
+        }
+
+        [Fact]
+        public void TheHotkeyChosenInSettingsIsRegisteredAndReleasedWhenItChanges()
+        {
+            IntPtr other = new IntPtr(12345);
+            ChooseHotkey(Keys.Control | Keys.Alt, Keys.F9);
+            // The stand-in refuses a combination that is taken.
+            Assert.False(RegisterHotKey(other, 1, 3, Keys.F9));
+
+            ChooseHotkey(Keys.Control | Keys.Shift, Keys.F8);
+            Assert.True(RegisterHotKey(other, 1, 3, Keys.F9));
+            Assert.False(RegisterHotKey(other, 2, 6, Keys.F8));
+            UnregisterHotKey(other, 1);
+            Assert.Equal((int)Keys.F8, App.Form.Settings.HotKey);
+        }
+
+        private static void ChooseHotkey(Keys modifiers, Keys key)
+        {
+            App.Run(() =>
+            {
+                App.Answer("SettingsForm", f =>
+                {
+                    SettingsForm settings = (SettingsForm)f;
+                    settings.hotkeyEdit.HotKeyModifiers = modifiers;
+                    settings.hotkeyEdit.HotKey = key;
+                    f.DialogResult = DialogResult.OK;
+                });
+                App.Get<ToolStripMenuItem>("miSaveAs").PerformClick();
+            });
+        }
+
+        [Fact]
+        public void TheWheelScrollsThePaneUnderThePointerNotTheFocusedOne()
+        {
+            TaskListBox focused = App.List(App.Pane(1));
+            TaskListBox hovered = App.List(App.Pane(2));
+            App.Run(() =>
+            {
+                TaskInfo[] many = new TaskInfo[60];
+                for (int i = 0; i < many.Length; i++) many[i] = App.Task("task " + i);
+                App.Pane(1).Bind(many);
+                App.Pane(2).Bind(many);
+                focused.Focus();
+                focused.TopIndex = 0;
+                hovered.TopIndex = 0;
+                Cursor.Position = hovered.PointToScreen(new Point(hovered.Width / 2, hovered.Height / 2));
+            });
+            App.Pump();
+            Program.PostMessage(App.Run(() => focused.Handle), (uint)Program.WM_MOUSEWHEEL, (IntPtr)(-120 << 16), IntPtr.Zero);
+            App.WaitFor(() => hovered.TopIndex > 0);
+            Assert.Equal(0, App.Run(() => focused.TopIndex));
+        }
+    }
+}
