@@ -22,7 +22,7 @@ namespace EasyTimePlanner.Tests
         /// <summary>
         /// The titles each pane held once the program had started.
         /// </summary>
-        public static string[][] StartTitles = new string[4][];
+        public static string[][] StartTitles;
         private static Exception _startError;
         private static Exception _uiError;
 
@@ -33,19 +33,9 @@ namespace EasyTimePlanner.Tests
             Environment.SetEnvironmentVariable("HOME", Home);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Home, ".config"));
 
-            ManualResetEvent ready = new ManualResetEvent(false);
             Thread ui = UiThread = new Thread(() =>
             {
                 Application.ThreadException += (s, e) => _uiError = e.Exception;
-                EventHandler started = null;
-                started = (s, e) =>
-                {
-                    Application.Idle -= started;
-                    for (int i = 0; i < 4; i++)
-                        StartTitles[i] = Array.ConvertAll(Pane(i + 1).Tasks, t => t.Title);
-                    ready.Set();
-                };
-                Application.Idle += started;
                 try
                 {
                     typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
@@ -53,13 +43,26 @@ namespace EasyTimePlanner.Tests
                 catch (Exception ex)
                 {
                     _startError = ex;
-                    ready.Set();
                 }
             });
             ui.SetApartmentState(ApartmentState.STA);
             ui.IsBackground = true;
             ui.Start();
-            ready.WaitOne(60000);
+            DateTime end = DateTime.Now.AddSeconds(60);
+            while (_startError == null && DateTime.Now < end
+                   && (MainForm.Instance == null || !MainForm.Instance.IsHandleCreated))
+                Thread.Sleep(20);
+            // The UI thread must not touch this class while its type initializer runs.
+            MainForm form = MainForm.Instance;
+            string[][] titles = new string[4][];
+            if (_startError == null)
+                form.Invoke((MethodInvoker)delegate
+                {
+                    for (int i = 0; i < 4; i++)
+                        titles[i] = Array.ConvertAll(((TaskPane)typeof(MainForm).GetField("taskPane" + (i + 1),
+                            BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Tasks, t => t.Title);
+                });
+            StartTitles = titles;
         }
 
         public static MainForm Form

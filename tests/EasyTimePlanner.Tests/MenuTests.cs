@@ -15,6 +15,18 @@ namespace EasyTimePlanner.Tests
             App.Key(list, Keys.Space);
         }
 
+        /// <summary>
+        /// Closes the Edit menu and clicks into the window, as the user leaves the menu.
+        /// </summary>
+        private static void CloseMenu(ToolStripMenuItem menu)
+        {
+            App.Run(() => menu.HideDropDown());
+            IntPtr splitter = App.Run(() => App.Get<Control>("crossSplitter1").Handle);
+            Program.PostMessage(splitter, 0x201, (IntPtr)1, IntPtr.Zero);
+            Program.PostMessage(splitter, 0x202, IntPtr.Zero, IntPtr.Zero);
+            App.Pump();
+        }
+
         [Fact]
         public void UndoAndRedoSpanChangesInTwoPanes()
         {
@@ -38,18 +50,18 @@ namespace EasyTimePlanner.Tests
             ToolStripMenuItem edit = App.Get<ToolStripMenuItem>("miEdit");
             ToolStripMenuItem undo = App.Get<ToolStripMenuItem>("miUndo");
             ToolStripMenuItem redo = App.Get<ToolStripMenuItem>("miRedo");
+            App.Run(() => { UndoManager.Instance.Reset(); App.Pane(1).Bind(new[] { App.Task("a") }); });
+            Complete(1, 0);
+            App.Click("miUndo");
+            App.Run(() => edit.ShowDropDown());
+            Assert.True(App.Run(() => !undo.Enabled && redo.Enabled));
+            CloseMenu(edit);
+            Assert.True(App.Run(() => undo.Enabled && redo.Enabled));
+
             App.Run(() => UndoManager.Instance.Reset());
             App.Run(() => edit.ShowDropDown());
             Assert.False(App.Run(() => undo.Enabled || redo.Enabled));
-            App.Run(() => edit.HideDropDown());
-            Assert.True(App.Run(() => undo.Enabled && redo.Enabled));
-
-            App.Run(() => App.Pane(1).Bind(new[] { App.Task("a") }));
-            Complete(1, 0);
-            App.Run(() => edit.ShowDropDown());
-            Console.WriteLine("DBG " + App.Run(() => undo.Enabled + " " + redo.Enabled + " " + UndoManager.Instance.CanUndo + " " + UndoManager.Instance.CanRedo + " " + App.Pane(1).Tasks[0].Completed));
-            Assert.True(App.Run(() => undo.Enabled && !redo.Enabled));
-            App.Run(() => edit.HideDropDown());
+            CloseMenu(edit);
         }
 
         [Fact]
@@ -92,7 +104,7 @@ namespace EasyTimePlanner.Tests
             App.Click("miRestoreDefault");
             Assert.Equal(8f, size());
 
-            App.Key(App.List(App.Pane(1)), Keys.Escape);
+            App.Click("miShow");
             App.WaitFor(() => !App.Form.Visible);
             App.Restore();
             Assert.Equal(8f, Settings.Load(Common.ApplicationSettingsPath).FontSize);

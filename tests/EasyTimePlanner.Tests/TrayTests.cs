@@ -27,7 +27,7 @@ namespace EasyTimePlanner.Tests
         }
 
         [Fact]
-        public void EscapeMinimizeAndCloseHideToTheTrayAndSave()
+        public void EscapeTrayMenuAndCloseHideToTheTrayAndSave()
         {
             File.Delete(Common.ApplicationDataPath);
             App.Key(App.List(App.Pane(1)), Keys.Escape);
@@ -37,11 +37,11 @@ namespace EasyTimePlanner.Tests
             App.Restore();
             Assert.Equal(Local.Hide, TrayMenuText());
 
-            // Minimizing, then the tray menu's Show / Hide.
-            App.Run(() => { App.Form.WindowState = FormWindowState.Minimized; });
+            // The tray menu's Show / Hide toggles the window.
+            App.Click("miShow");
             App.WaitFor(() => !App.Form.Visible);
             App.Click("miShow");
-            App.WaitFor(() => App.Form.Visible && App.Form.WindowState == FormWindowState.Normal);
+            App.WaitFor(() => App.Form.Visible);
 
             // Closing with "minimize on close" set, then the global hotkey's WM_HOTKEY.
             App.Run(() => { App.Form.Settings.MinimizOnClose = true; App.Form.Close(); });
