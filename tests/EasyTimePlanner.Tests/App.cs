@@ -17,7 +17,6 @@ namespace EasyTimePlanner.Tests
     /// </summary>
     internal static class App
     {
-        public static readonly string Home;
         public static Thread UiThread;
         /// <summary>
         /// The titles each pane held once the program had started.
@@ -28,10 +27,12 @@ namespace EasyTimePlanner.Tests
 
         static App()
         {
-            Home = Path.Combine(Path.GetTempPath(), "etp-test-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Home);
-            Environment.SetEnvironmentVariable("HOME", Home);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Home, ".config"));
+            // test.runsettings gives the test host a HOME of its own; it starts empty.
+            string home = Environment.GetEnvironmentVariable("HOME");
+            Assert.EndsWith("easytimeplanner-tests-home", home);
+            if (Directory.Exists(home))
+                Directory.Delete(home, true);
+            Directory.CreateDirectory(home);
 
             Thread ui = UiThread = new Thread(() =>
             {
