@@ -116,7 +116,7 @@ namespace EasyTimePlanner.Tests
             });
             Assert.Equal(new[] { true, true }, refused);
             Assert.False(RegHelper.IsRegistered);
-            // Nothing is stored: Mono keeps the registry under the real home, across test runs.
+            // Nothing is stored.
             Assert.Equal(stored.Serial, RegHelper.GetRegistrationData().Serial);
             Assert.Equal(caption, App.Run(() => App.Form.Text));
         }

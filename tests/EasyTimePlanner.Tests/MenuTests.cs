@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -108,6 +110,64 @@ namespace EasyTimePlanner.Tests
             App.WaitFor(() => !App.Form.Visible);
             App.Restore();
             Assert.Equal(8f, Settings.Load(Common.ApplicationSettingsPath).FontSize);
+        }
+
+        [Fact]
+        public void HelpOpensTheHelpFileBesideTheExe()
+        {
+            // Help finds the exe through Assembly.GetEntryAssembly(), which is null in the test
+            // host, so the program is started as the README says and F1 is typed into it.
+            string home = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "help");
+            string opened = Path.Combine(home, "opened"), viewer = Path.Combine(home, "viewer");
+            Directory.CreateDirectory(home);
+            File.WriteAllText(viewer, "#!/bin/sh\necho \"$@\" > " + opened + "\n");
+            Output("chmod", "+x " + viewer);
+            string exe = typeof(MainForm).Assembly.Location;
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\"");
+            start.UseShellExecute = false;
+            start.EnvironmentVariables["HOME"] = home;
+            start.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(home, ".config");
+            start.EnvironmentVariables["MONO_HELP_VIEWER"] = viewer;
+            // The test host shows a main window of the same name: the new window is the program's.
+            string[] before = Windows();
+            using (Process program = Process.Start(start))
+            {
+                try
+                {
+                    string window = null;
+                    for (int i = 0; i < 600 && window == null; i++, System.Threading.Thread.Sleep(100))
+                        window = Windows().Except(before).FirstOrDefault();
+                    for (int i = 0; i < 20 && !(File.Exists(opened) && new FileInfo(opened).Length > 0); i++)
+                    {
+                        Output("xdotool", "key --window " + window + " F1");
+                        System.Threading.Thread.Sleep(500);
+                    }
+                    Assert.Equal(Path.Combine(Path.GetDirectoryName(exe), "etp.chm"), File.ReadAllText(opened).Trim());
+                    Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(exe), "etp.chm")));
+                }
+                finally
+                {
+                    program.Kill();
+                }
+            }
+        }
+
+        private static string[] Windows()
+        {
+            return Output("xdotool", "search --onlyvisible --name ^EasyTimePlanner").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        private static string Output(string command, string arguments)
+        {
+            ProcessStartInfo start = new ProcessStartInfo(command, arguments);
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            using (Process process = Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output;
+            }
         }
     }
 }

@@ -51,26 +51,5 @@ namespace EasyTimePlanner.Tests
             Assert.True(opened);
             Assert.Equal(39, App.Run(() => page.Margins.Left));
         }
-
-        [Fact]
-        public void TheCaptionShowsTheRegistrationStatus()
-        {
-            Microsoft.Win32.RegistryKey key = (Microsoft.Win32.RegistryKey)typeof(RegHelper).GetMethod("GetRegInfoKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
-            string product = typeof(MainForm).Assembly.GetCustomAttribute<System.Reflection.AssemblyProductAttribute>().Product;
-            string ticker = (string)typeof(RegHelper).GetProperty("TickerValueName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-            string caption = App.Run(() => { App.Call("UpdateMainWindowCaption"); return App.Form.Text; });
-            Assert.Equal(product + " - " + Local.RegStatusUnregistered, caption);
-
-            key.SetValue(ticker, DateTime.Now.AddDays(-16).Ticks.ToString());
-            try
-            {
-                caption = App.Run(() => { App.Call("UpdateMainWindowCaption"); return App.Form.Text; });
-                Assert.Equal(product + " - " + Local.RegStatusUnregistered + ", " + Local.RegStatusTrialExpired, caption);
-            }
-            finally
-            {
-                key.SetValue(ticker, DateTime.Now.Ticks.ToString());
-            }
-        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
@@ -102,6 +103,33 @@ namespace EasyTimePlanner.Tests
             Program.PostMessage(App.Run(() => focused.Handle), (uint)Program.WM_MOUSEWHEEL, (IntPtr)(-120 << 16), IntPtr.Zero);
             App.WaitFor(() => hovered.TopIndex > 0);
             Assert.Equal(0, App.Run(() => focused.TopIndex));
+        }
+
+        [Fact]
+        public void AnExpiredTrialShowsInTheCaptionAndOpensRegistrationWhenTheWindowShows()
+        {
+            Microsoft.Win32.RegistryKey key = (Microsoft.Win32.RegistryKey)typeof(RegHelper).GetMethod("GetRegInfoKey", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            string ticker = (string)typeof(RegHelper).GetProperty("TickerValueName", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            string product = typeof(MainForm).Assembly.GetCustomAttribute<AssemblyProductAttribute>().Product;
+            Assert.Equal(product + " - " + Local.RegStatusUnregistered, App.Run(() => { App.Call("UpdateMainWindowCaption"); return App.Form.Text; }));
+
+            key.SetValue(ticker, DateTime.Now.AddDays(-16).Ticks.ToString());
+            try
+            {
+                Assert.Equal(product + " - " + Local.RegStatusUnregistered + ", " + Local.RegStatusTrialExpired,
+                             App.Run(() => { App.Call("UpdateMainWindowCaption"); return App.Form.Text; }));
+
+                bool asked = false;
+                App.Click("miShow");
+                App.WaitFor(() => !App.Form.Visible);
+                App.Run(() => App.Answer("RegForm", f => { asked = true; f.DialogResult = DialogResult.Cancel; }));
+                App.Restore();
+                App.WaitFor(() => asked);
+            }
+            finally
+            {
+                key.SetValue(ticker, DateTime.Now.Ticks.ToString());
+            }
         }
     }
 }
