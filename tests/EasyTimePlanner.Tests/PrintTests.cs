@@ -20,12 +20,23 @@ namespace EasyTimePlanner.Tests
             {
                 App.Pane(1).Bind(Enumerable.Range(0, tasks).Select(i => App.Task("task " + i)).ToArray());
                 for (int n = 2; n <= 4; n++) App.Pane(n).Bind(new[] { App.Task("one") });
+                // Mono lays the pages out on the preview's first paint: the answer waits for it.
+                FieldInfo printPages = typeof(MainForm).GetField("_printPages", BindingFlags.NonPublic | BindingFlags.Instance);
+                printPages.SetValue(App.Form, null);
                 int pages = -1;
-                App.Answer("PrintPreviewDialog", f =>
+                Action<Form> answer = null;
+                answer = f =>
                 {
-                    pages = ((ICollection)typeof(MainForm).GetField("_printPages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(App.Form)).Count;
+                    ICollection laidOut = (ICollection)printPages.GetValue(App.Form);
+                    if (laidOut == null)
+                    {
+                        App.Answer("PrintPreviewDialog", answer);
+                        return;
+                    }
+                    pages = laidOut.Count;
                     f.Close();
-                });
+                };
+                App.Answer("PrintPreviewDialog", answer);
                 App.Get<ToolStripMenuItem>("miPrintPreview").PerformClick();
                 return pages;
             });

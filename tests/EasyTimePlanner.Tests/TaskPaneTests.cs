@@ -31,9 +31,7 @@ namespace EasyTimePlanner.Tests
             }
         }
 
-        /// <summary>
-        /// Fills a pane, focuses its list on a task and starts a fresh undo history.
-        /// </summary>
+        /// <summary>Fills a pane, focuses its list on a task and starts a fresh undo history.</summary>
         private static TaskListBox Show(TaskPane pane, int selected, params TaskInfo[] tasks)
         {
             TaskListBox list = App.List(pane);
@@ -47,29 +45,18 @@ namespace EasyTimePlanner.Tests
             return list;
         }
 
-        /// <summary>
-        /// The titles of the panes' tasks, a completed one marked with "+".
-        /// </summary>
+        /// <summary>The titles of the panes' tasks, a completed one marked with "+".</summary>
         private static string Titles(params TaskPane[] panes)
         {
             return App.Run(() => string.Join("|", panes.Select(pane =>
                 string.Join(",", pane.Tasks.Select(t => t.Title + (t.Completed ? "+" : ""))))));
         }
 
-        private static bool Editing(TaskPane pane)
-        {
-            return App.Run(() => All<Panel>(pane).First().Visible);
-        }
+        private static bool Editing(TaskPane pane) { return App.Run(() => All<Panel>(pane).First().Visible); }
 
-        private static TextBox Title(TaskPane pane)
-        {
-            return App.Run(() => All<TextBox>(pane).First());
-        }
+        private static TextBox Title(TaskPane pane) { return App.Run(() => All<TextBox>(pane).First()); }
 
-        private static IntPtr Coords(Point p)
-        {
-            return (IntPtr)((p.Y << 16) | (p.X & 0xffff));
-        }
+        private static IntPtr Coords(Point p) { return (IntPtr)((p.Y << 16) | (p.X & 0xffff)); }
 
         private static void Type(Control box, string text)
         {
@@ -79,9 +66,7 @@ namespace EasyTimePlanner.Tests
             App.Pump();
         }
 
-        /// <summary>
-        /// Posts a left click, or a click and a double-click, at a point of a control.
-        /// </summary>
+        /// <summary>Posts a left click, or a click and a double-click, at a point of a control.</summary>
         private static void Click(Control control, Point p, bool twice = false)
         {
             IntPtr handle = App.Run(() => control.Handle);
@@ -94,19 +79,14 @@ namespace EasyTimePlanner.Tests
             App.Pump();
         }
 
-        /// <summary>
-        /// A point on a task's title, or below the last task for index == count.
-        /// </summary>
+        /// <summary>A point on a task's title, or below the last task for index == count.</summary>
         private static Point At(TaskListBox list, int index)
         {
             return App.Run(() => index < list.Items.Count ? list.GetItemRectangle(index).Location + new Size(40, 5)
                 : new Point(40, list.GetItemRectangle(index - 1).Bottom + 5));
         }
 
-        /// <summary>
-        /// Moves the X pointer to a point of a list and presses or releases the left button, as
-        /// a user's mouse does (XTEST).
-        /// </summary>
+        /// <summary>Moves the X pointer over a list and presses or releases the left button (XTEST).</summary>
         private static void Mouse(TaskListBox list, Point p, bool? press = null)
         {
             Point screen = App.Run(() => list.PointToScreen(p));
@@ -118,33 +98,26 @@ namespace EasyTimePlanner.Tests
         }
 
         /// <summary>
-        /// Drags a task onto a task of a pane, or below its last task, with the real pointer
-        /// (Mono's DoDragDrop is modal and follows the X pointer and button): lets go once the
-        /// target accepts the task, then waits for the drop.
+        /// Drags a task onto a task of a pane, or below its last task, with the real pointer (Mono's
+        /// DoDragDrop is modal and follows the X pointer): lets go once the target accepts it.
         /// </summary>
         private static void Drag(TaskPane from, int index, TaskPane to, int onto)
         {
             TaskListBox source = App.List(from), target = App.List(to);
             Point start = At(source, index), end = At(target, onto);
-            bool over = false, dropped = false;
+            bool over = false, dropped = false, back = false;
             DragEventHandler hover = (s, e) => over = e.Effect == DragDropEffects.Move;
             DragEventHandler drop = (s, e) => dropped = true;
-            App.Run(() => { target.DragOver += hover; target.DragDrop += drop; });
+            // Runs after the pane's MouseMove handler, so once its DoDragDrop has returned.
+            MouseEventHandler move = (s, e) => back |= e.Button == MouseButtons.Left;
+            App.Run(() => { target.DragOver += hover; target.DragDrop += drop; source.MouseMove += move; });
             Mouse(source, start);
             Mouse(source, start, true);
             Mouse(source, start + new Size(0, 10));
-            try
-            {
-                Mouse(target, end);
-                App.WaitFor(() => over);
-                Thread.Sleep(100);
-            }
-            finally
-            {
-                Mouse(target, end, false);
-            }
-            App.WaitFor(() => dropped);
-            App.Run(() => { target.DragOver -= hover; target.DragDrop -= drop; });
+            try { Mouse(target, end); App.WaitFor(() => over); Thread.Sleep(100); }
+            finally { Mouse(target, end, false); }
+            App.WaitFor(() => back && dropped);
+            App.Run(() => { target.DragOver -= hover; target.DragDrop -= drop; source.MouseMove -= move; });
         }
 
         [Fact]
@@ -185,8 +158,7 @@ namespace EasyTimePlanner.Tests
             TextBox title = Title(pane);
             MaskedTextBox[] dates = App.Run(() => All<MaskedTextBox>(pane).ToArray());
             DateTime start = new DateTime(2031, 5, 17), deadline = new DateTime(2031, 6, 2);
-            Func<string> first = () => App.Run(() =>
-                pane.Tasks[0].Title + " " + pane.Tasks[0].StartDate + " " + pane.Tasks[0].Deadline);
+            Func<string> first = () => App.Run(() => string.Join(" ", pane.Tasks[0].Title, pane.Tasks[0].StartDate, pane.Tasks[0].Deadline));
             string edited = "x " + start + " " + deadline;
 
             App.Key(list, Keys.F2);
@@ -325,13 +297,11 @@ namespace EasyTimePlanner.Tests
                 {
                     MonthCalendar calendar = ((CalendarForm)f).monthCalendar;
                     Point p = Point.Empty;
-                    for (int y = calendar.Height - 1; y > 0 && p.IsEmpty; y--)
-                        for (int x = calendar.Width - 1; x > 0 && p.IsEmpty; x--)
-                        {
-                            MonthCalendar.HitTestInfo hit = calendar.HitTest(x, y);
-                            if (hit.HitArea == MonthCalendar.HitArea.Date && hit.Time.Date == date)
+                    MonthCalendar.HitTestInfo hit;
+                    for (int y = calendar.Height - 1; y > 0 && p.IsEmpty; y -= 2)
+                        for (int x = calendar.Width - 1; x > 0 && p.IsEmpty; x -= 2)
+                            if ((hit = calendar.HitTest(x, y)).HitArea == MonthCalendar.HitArea.Date && hit.Time.Date == date)
                                 p = new Point(x - 4, y - 4);
-                        }
                     for (int i = 0; i < (doubleClick ? 2 : 1); i++)
                     {
                         Program.PostMessage(calendar.Handle, 0x201, (IntPtr)1, Coords(p));
