@@ -153,6 +153,14 @@ namespace EasyTimePlanner.Tests
         }
 
         /// <summary>
+        /// Packs a point of a control into a mouse message's LParam.
+        /// </summary>
+        public static IntPtr Coords(System.Drawing.Point p)
+        {
+            return (IntPtr)((p.Y << 16) | (p.X & 0xffff));
+        }
+
+        /// <summary>
         /// Posts a key press to a control, so it goes through the message loop as typed keys do.
         /// </summary>
         public static void Key(Control target, Keys key)

@@ -42,9 +42,9 @@ namespace EasyTimePlanner.Tests
             System.Drawing.Point cross = App.Run(() => new System.Drawing.Point(
                 App.Pane(2).Parent.Left - 2, App.Pane(3).Parent.Top - 2));
             System.IntPtr handle = App.Run(() => splitter.Handle);
-            Program.PostMessage(handle, 0x201, (System.IntPtr)1, Coords(cross.X, cross.Y));
-            Program.PostMessage(handle, 0x200, (System.IntPtr)1, Coords(cross.X + 40, cross.Y + 30));
-            Program.PostMessage(handle, 0x202, System.IntPtr.Zero, Coords(cross.X + 40, cross.Y + 30));
+            Program.PostMessage(handle, 0x201, (System.IntPtr)1, App.Coords(cross));
+            Program.PostMessage(handle, 0x200, (System.IntPtr)1, App.Coords(cross + new System.Drawing.Size(40, 30)));
+            Program.PostMessage(handle, 0x202, System.IntPtr.Zero, App.Coords(cross + new System.Drawing.Size(40, 30)));
             App.WaitFor(() => splitter.RatioX > 0.5 && splitter.RatioY > 0.5);
         }
 
@@ -70,11 +70,6 @@ namespace EasyTimePlanner.Tests
             {
                 Thread.CurrentThread.CurrentCulture = culture;
             }
-        }
-
-        private static System.IntPtr Coords(int x, int y)
-        {
-            return (System.IntPtr)((y << 16) | x);
         }
     }
 }

@@ -56,7 +56,6 @@ namespace EasyTimePlanner.Tests
 
         private static TextBox Title(TaskPane pane) { return App.Run(() => All<TextBox>(pane).First()); }
 
-        private static IntPtr Coords(Point p) { return (IntPtr)((p.Y << 16) | (p.X & 0xffff)); }
 
         private static void Type(Control box, string text)
         {
@@ -72,8 +71,8 @@ namespace EasyTimePlanner.Tests
             IntPtr handle = App.Run(() => control.Handle);
             for (int i = 0; i < (twice ? 2 : 1); i++)
             {
-                Program.PostMessage(handle, i == 0 ? 0x201u : 0x203u, (IntPtr)1, Coords(p));
-                Program.PostMessage(handle, 0x202, IntPtr.Zero, Coords(p));
+                Program.PostMessage(handle, i == 0 ? 0x201u : 0x203u, (IntPtr)1, App.Coords(p));
+                Program.PostMessage(handle, 0x202, IntPtr.Zero, App.Coords(p));
             }
             App.Pump();
             App.Pump();
@@ -304,8 +303,8 @@ namespace EasyTimePlanner.Tests
                                 p = new Point(x - 4, y - 4);
                     for (int i = 0; i < (doubleClick ? 2 : 1); i++)
                     {
-                        Program.PostMessage(calendar.Handle, 0x201, (IntPtr)1, Coords(p));
-                        Program.PostMessage(calendar.Handle, 0x202, IntPtr.Zero, Coords(p));
+                        Program.PostMessage(calendar.Handle, 0x201, (IntPtr)1, App.Coords(p));
+                        Program.PostMessage(calendar.Handle, 0x202, IntPtr.Zero, App.Coords(p));
                     }
                     if (!doubleClick)
                         Program.PostMessage(calendar.Handle, 0x100, (IntPtr)(int)Keys.Enter, IntPtr.Zero);
