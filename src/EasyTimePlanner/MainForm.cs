@@ -937,7 +937,7 @@ namespace EasyTimePlanner
             printPreviewDialog.ShowIcon = false;
             
             printPreviewDialog.TopMost = TopMost;
-            printPreviewDialog.Text = printPreviewDialog.Text + " - " + Application.ProductName;			
+            printPreviewDialog.Text = new ComponentResourceManager(typeof(MainForm)).GetString("printPreviewDialog.Text") + " - " + Application.ProductName;			
 			printPreviewDialog.UseAntiAlias = true;
             
             printPreviewDialog.ShowDialog(this);

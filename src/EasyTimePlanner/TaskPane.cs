@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace EasyTimePlanner
@@ -45,6 +46,10 @@ namespace EasyTimePlanner
         /// -1 or 1 while a drag hovers near the top or bottom edge, 0 otherwise.
         /// </summary>
         private int _dragScroll;
+        /// <summary>
+        /// The task each NewTaskCommand (the handler's sender) made, so its redo puts back the same task.
+        /// </summary>
+        private readonly ConditionalWeakTable<object, TaskInfo> _newTasks = new ConditionalWeakTable<object, TaskInfo>();
         #endregion Member variables
 
         #region Constructor
@@ -424,6 +429,7 @@ namespace EasyTimePlanner
             EndEdit(true);
             _editIndex = index;
             _editNew = isNew;
+            dtpStartDate.TopMostCalendar = dtpDeadline.TopMostCalendar = FindForm().TopMost;
             if (isNew)
             {
                 txtTitle.Text = string.Empty;
@@ -694,8 +700,8 @@ namespace EasyTimePlanner
         }
 
         /// <summary>
-        /// The handlers act on the task at the index, so a redo of a NewTaskCommand, which makes
-        /// a new task object, is followed correctly by the commands after it.
+        /// A redo of a NewTaskCommand puts back the task its first Do made, the one that the
+        /// commands after it (such as DeleteTaskCommand and InsertTaskCommand) keep.
         /// </summary>
         private bool NewCommandHandler(object sender, NewCommandEventArgs e)
         {
@@ -705,7 +711,7 @@ namespace EasyTimePlanner
             }
             else
             {
-                TaskInfo task = new TaskInfo();
+                TaskInfo task = _newTasks.GetOrCreateValue(sender);
                 task.Title = e.Title;
                 task.Completed = e.Completed;
                 task.StartDate = e.StartDate;

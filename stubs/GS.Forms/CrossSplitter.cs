@@ -1,5 +1,5 @@
 // Stand-in for the third-party GS.Forms.CrossSplitter control (outside code, not part of
-// EasyTimePlanner): only the members the program uses, written from how MainForm calls them.
+// EasyTimePlanner): only the members the program uses.
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -5,18 +5,10 @@
  * is 0. Every other index also answers 0, since nothing else is asked.
  */
 
-#define PHYSICALOFFSETX 112
-#define PHYSICALOFFSETY 113
-
 /* Returns the device capability nIndex of hdc: always 0 here (see above). */
 int GetDeviceCaps(void *hdc, int nIndex)
 {
 	(void)hdc;
-	switch (nIndex) {
-	case PHYSICALOFFSETX:
-	case PHYSICALOFFSETY:
-		return 0;
-	default:
-		return 0;
-	}
+	(void)nIndex;
+	return 0;
 }

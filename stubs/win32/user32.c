@@ -1,9 +1,10 @@
 /*
  * Stand-in for the Windows User32.dll under Mono/X11 (built as libUser32.so by build.sh).
  *
- * RegisterHotKey / UnregisterHotKey: X11 under Mono has no global hotkeys, so these only keep a
- * table of registrations with the Windows rules (a window's ids are unique, a key combination is
- * registered once, vk 0 is refused). WM_HOTKEY is never sent by this library.
+ * RegisterHotKey / UnregisterHotKey: a table of registrations with the Windows rules (a window's
+ * ids are unique, a key combination is registered once, vk 0 is refused), and a grab of the key
+ * combination on the X root window through a display connection of this library's own. A thread
+ * of this library reads the grabbed key presses and posts WM_HOTKEY to the registered window.
  *
  * WindowFromPoint / SendMessage / PostMessage: enough for the mouse wheel to reach the control
  * under the pointer. The pointer is read from the X server and the X window is mapped to Mono's
@@ -11,20 +12,29 @@
  * Mono embedding API that /usr/bin/mono exports (the prototypes are declared below, so no Mono
  * headers are needed and those symbols stay undefined in this library).
  */
+#include <poll.h>
 #include <pthread.h>
 #include <stdint.h>
 #include <X11/Xlib.h>
+#include <X11/keysym.h>
 
 /* Mono embedding API (exported by /usr/bin/mono). */
 typedef struct _MonoImage MonoImage;
 typedef struct _MonoClass MonoClass;
 typedef struct _MonoMethod MonoMethod;
 typedef struct _MonoObject MonoObject;
+typedef struct _MonoDomain MonoDomain;
+typedef struct _MonoThread MonoThread;
 extern MonoImage *mono_image_loaded(const char *name);
 extern MonoClass *mono_class_from_name(MonoImage *image, const char *name_space, const char *name);
 extern MonoMethod *mono_class_get_method_from_name(MonoClass *klass, const char *name, int param_count);
 extern MonoObject *mono_runtime_invoke(MonoMethod *method, void *obj, void **params, MonoObject **exc);
 extern void *mono_object_unbox(MonoObject *obj);
+extern MonoDomain *mono_domain_get(void);
+extern MonoThread *mono_thread_attach(MonoDomain *domain);
+extern void mono_thread_detach(MonoThread *thread);
+
+int PostMessage(void *hWnd, unsigned msg, void *wParam, void *lParam);
 
 /* Win32 POINT, passed by value. */
 typedef struct { int x; int y; } POINT;
@@ -33,6 +43,7 @@ typedef struct { int x; int y; } POINT;
 
 #define MAX_HOTKEYS 256
 #define MOD_MASK 0xF   /* Alt, Control, Shift, Win; MOD_NOREPEAT is not part of the combination */
+#define WM_HOTKEY 0x0312
 
 struct hotkey {
 	int used;
@@ -40,15 +51,190 @@ struct hotkey {
 	int id;
 	unsigned mods;
 	unsigned vk;
+	KeyCode keycode;
+	unsigned state;   /* the X modifier state of the combination */
+	MonoDomain *domain;   /* the application domain that registered it, which holds the window */
 };
 
 static struct hotkey hotkeys[MAX_HOTKEYS];
+/* Guards the table and every use of grab_display. */
 static pthread_mutex_t hotkey_lock = PTHREAD_MUTEX_INITIALIZER;
+static Display *grab_display;
+static unsigned num_lock_mask;
+static int grab_failed;
+static XErrorHandler previous_handler;
 
-/* Records the hotkey; returns 1 on success, 0 if vk is 0, id is taken for hWnd or (mods, vk) is taken. */
+/* The keysym of a virtual key that HotkeyEditBox can give, or NoSymbol. */
+static KeySym keysym_for_vk(unsigned vk)
+{
+	/* VK_SPACE (0x20) to VK_DOWN (0x28): Space, Page Up, Page Down, End, Home and the arrows. */
+	static const KeySym navigation[] = { XK_space, XK_Prior, XK_Next, XK_End, XK_Home,
+		XK_Left, XK_Up, XK_Right, XK_Down };
+
+	if (vk >= 'A' && vk <= 'Z')
+		return XK_a + (vk - 'A');
+	if (vk >= '0' && vk <= '9')
+		return XK_0 + (vk - '0');
+	if (vk >= 0x70 && vk <= 0x87)   /* VK_F1 to VK_F24 */
+		return XK_F1 + (vk - 0x70);
+	if (vk >= 0x20 && vk <= 0x28)
+		return navigation[vk - 0x20];
+	if (vk == 0x2D)
+		return XK_Insert;
+	if (vk == 0x2E)
+		return XK_Delete;
+	return NoSymbol;
+}
+
+/* The modifier mask that holds Num Lock on this display, or 0. */
+static unsigned find_num_lock_mask(Display *d)
+{
+	XModifierKeymap *map = XGetModifierMapping(d);
+	KeyCode num_lock = XKeysymToKeycode(d, XK_Num_Lock);
+	unsigned mask = 0;
+	int i;
+
+	for (i = 0; num_lock != 0 && i < 8 * map->max_keypermod; i++)
+		if (map->modifiermap[i] == num_lock)
+			mask = 1u << (i / map->max_keypermod);
+	XFreeModifiermap(map);
+	return mask;
+}
+
+/*
+ * Notes an error of grab_display (a grab that another program holds); the errors of other
+ * connections go to the previous handler.
+ */
+static int on_grab_error(Display *d, XErrorEvent *e)
+{
+	if (d != grab_display)
+		return previous_handler(d, e);
+	grab_failed = 1;
+	return 0;
+}
+
+/*
+ * Grabs (grab != 0) or releases the key on the root window, with Caps Lock and Num Lock held or not.
+ * X reports a refused grab later, as an error: the connection is synced with on_grab_error set for
+ * that moment only. Returns 1 if X took every grab.
+ */
+static int grab_key(KeyCode keycode, unsigned state, int grab)
+{
+	unsigned locks[4] = { 0, LockMask, num_lock_mask, LockMask | num_lock_mask };
+	Window root = DefaultRootWindow(grab_display);
+	int i;
+
+	previous_handler = XSetErrorHandler(on_grab_error);
+	grab_failed = 0;
+	for (i = 0; i < 4; i++) {
+		if (grab)
+			XGrabKey(grab_display, keycode, state | locks[i], root, False, GrabModeAsync, GrabModeAsync);
+		else
+			XUngrabKey(grab_display, keycode, state | locks[i], root);
+	}
+	XSync(grab_display, False);
+	XSetErrorHandler(previous_handler);
+	return !grab_failed;
+}
+
+/* A WM_HOTKEY message for post_hotkey. */
+struct hotkey_message {
+	MonoDomain *domain;
+	void *hwnd;
+	intptr_t id;
+	intptr_t lparam;
+};
+
+/*
+ * Posts a WM_HOTKEY from a thread of its own, attached to the runtime, in the domain that
+ * registered the hotkey, for that call only: Mono waits at exit for the threads attached to it,
+ * and its collector stops them, so a thread that keeps waiting in X outside Mono must not stay
+ * attached.
+ */
+static void *post_hotkey(void *arg)
+{
+	struct hotkey_message *message = arg;
+	MonoThread *thread = mono_thread_attach(message->domain);
+
+	PostMessage(message->hwnd, WM_HOTKEY, (void *)message->id, (void *)message->lparam);
+	mono_thread_detach(thread);
+	return NULL;
+}
+
+/*
+ * Reads the grabbed key presses and posts WM_HOTKEY for each to its window (wParam the id, lParam
+ * the modifiers in the low word and the virtual key in the high word) through post_hotkey.
+ */
+static void *hotkey_thread(void *arg)
+{
+	struct pollfd fd = { ConnectionNumber(grab_display), POLLIN, 0 };
+	struct hotkey_message message;
+	pthread_t poster;
+	int pending, found, i;
+	XEvent event;
+
+	(void)arg;
+	for (;;) {
+		found = 0;
+		pthread_mutex_lock(&hotkey_lock);
+		pending = XPending(grab_display);
+		if (pending) {
+			XNextEvent(grab_display, &event);
+			for (i = 0; i < MAX_HOTKEYS && event.type == KeyPress; i++) {
+				struct hotkey *h = &hotkeys[i];
+				if (h->used && h->keycode == event.xkey.keycode
+				    && h->state == (event.xkey.state & (ShiftMask | ControlMask | Mod1Mask | Mod4Mask))) {
+					found = 1;
+					message.domain = h->domain;
+					message.hwnd = h->hwnd;
+					message.id = h->id;
+					message.lparam = (intptr_t)(h->mods | (h->vk << 16));
+					break;
+				}
+			}
+		}
+		pthread_mutex_unlock(&hotkey_lock);
+		if (found && pthread_create(&poster, NULL, post_hotkey, &message) == 0)
+			pthread_join(poster, NULL);
+		/* A sync in RegisterHotKey may have queued events, so the wait is short. */
+		if (!pending)
+			poll(&fd, 1, 200);
+	}
+	return NULL;
+}
+
+/*
+ * Opens grab_display and starts hotkey_thread, once; returns 0 if there is no display.
+ * Called under hotkey_lock.
+ */
+static int open_grab_display(void)
+{
+	pthread_t thread;
+
+	if (grab_display != NULL)
+		return 1;
+	if ((grab_display = XOpenDisplay(NULL)) == NULL)
+		return 0;
+	num_lock_mask = find_num_lock_mask(grab_display);
+	if (pthread_create(&thread, NULL, hotkey_thread, NULL) != 0) {
+		XCloseDisplay(grab_display);
+		grab_display = NULL;
+		return 0;
+	}
+	pthread_detach(thread);
+	return 1;
+}
+
+/*
+ * Records the hotkey and grabs its keys; returns 1 on success, 0 if vk is 0, id is taken for hWnd,
+ * (mods, vk) is taken, vk has no key on this display or another program holds the grab.
+ */
 int RegisterHotKey(void *hWnd, int id, unsigned fsModifiers, unsigned vk)
 {
 	int i, free_slot = -1, ok = 1;
+	KeySym keysym = keysym_for_vk(vk);
+	KeyCode keycode = 0;
+	unsigned state = 0;
 
 	if (vk == 0)
 		return 0;
@@ -66,6 +252,17 @@ int RegisterHotKey(void *hWnd, int id, unsigned fsModifiers, unsigned vk)
 	}
 	if (ok && free_slot < 0)
 		ok = 0;
+	if (ok && (keysym == NoSymbol || !open_grab_display()
+	           || (keycode = XKeysymToKeycode(grab_display, keysym)) == 0))
+		ok = 0;
+	if (ok) {
+		state = (fsModifiers & 1 ? Mod1Mask : 0) | (fsModifiers & 2 ? ControlMask : 0)
+			| (fsModifiers & 4 ? ShiftMask : 0) | (fsModifiers & 8 ? Mod4Mask : 0);
+		if (!grab_key(keycode, state, 1)) {
+			grab_key(keycode, state, 0);
+			ok = 0;
+		}
+	}
 	if (ok) {
 		struct hotkey *h = &hotkeys[free_slot];
 		h->used = 1;
@@ -73,12 +270,15 @@ int RegisterHotKey(void *hWnd, int id, unsigned fsModifiers, unsigned vk)
 		h->id = id;
 		h->mods = fsModifiers;
 		h->vk = vk;
+		h->keycode = keycode;
+		h->state = state;
+		h->domain = mono_domain_get();
 	}
 	pthread_mutex_unlock(&hotkey_lock);
 	return ok;
 }
 
-/* Removes the hotkey (hWnd, id); returns 1 if it was registered, 0 otherwise. */
+/* Removes the hotkey (hWnd, id) and releases its grab; returns 1 if it was registered, 0 otherwise. */
 int UnregisterHotKey(void *hWnd, int id)
 {
 	int i, found = 0;
@@ -87,6 +287,7 @@ int UnregisterHotKey(void *hWnd, int id)
 	for (i = 0; i < MAX_HOTKEYS; i++) {
 		struct hotkey *h = &hotkeys[i];
 		if (h->used && h->hwnd == hWnd && h->id == id) {
+			grab_key(h->keycode, h->state, 0);
 			h->used = 0;
 			found = 1;
 			break;

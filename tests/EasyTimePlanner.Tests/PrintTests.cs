@@ -10,9 +10,11 @@ namespace EasyTimePlanner.Tests
 {
     public class PrintTests
     {
+        private static string _previewTitle;
+
         /// <summary>
         /// Opens Print preview with the given tasks in the top left quadrant and returns how many
-        /// pages it laid out.
+        /// pages it laid out; its title goes to _previewTitle.
         /// </summary>
         private static int PreviewPages(int tasks)
         {
@@ -34,6 +36,7 @@ namespace EasyTimePlanner.Tests
                         return;
                     }
                     pages = laidOut.Count;
+                    _previewTitle = f.Text;
                     f.Close();
                 };
                 App.Answer("PrintPreviewDialog", answer);
@@ -43,10 +46,13 @@ namespace EasyTimePlanner.Tests
         }
 
         [Fact]
-        public void PreviewShowsOnePageForAFewTasksAndMoreWhenAQuadrantOverflows()
+        public void PreviewShowsOnePageForAFewTasksAndMoreWhenAQuadrantOverflowsUnderOneTitle()
         {
+            string title = "Print preview - " + typeof(MainForm).Assembly.GetCustomAttribute<AssemblyProductAttribute>().Product;
             Assert.Equal(1, PreviewPages(3));
+            Assert.Equal(title, _previewTitle);
             Assert.Equal(2, PreviewPages(35));
+            Assert.Equal(title, _previewTitle);
         }
 
         [Fact]

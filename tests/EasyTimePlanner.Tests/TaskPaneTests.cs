@@ -263,6 +263,33 @@ namespace EasyTimePlanner.Tests
             }
         }
 
+        /// <summary>
+        /// A redo of a new task puts back the task that the commands after it keep: after adding,
+        /// editing, completing and deleting it, undoing and redoing all four, one undo shows it
+        /// edited and completed.
+        /// </summary>
+        [Fact]
+        public void RedoOfANewTaskPutsBackTheTaskThatTheLaterStepsChange()
+        {
+            TaskPane pane = App.Pane(2);
+            TaskListBox list = Show(pane, 0, App.Task("a"));
+            TextBox title = Title(pane);
+            App.Key(list, Keys.Insert);
+            Type(title, "n");
+            App.Key(title, Keys.Enter);
+            App.Run(() => list.SelectedIndex = 0);
+            App.Key(list, Keys.F2);
+            Type(title, "n2");
+            App.Key(title, Keys.Enter);
+            App.Key(list, Keys.Space);
+            App.Key(list, Keys.Delete);
+            Assert.Equal("a", Titles(pane));
+            for (int i = 0; i < 4; i++) App.Click("miUndo");
+            for (int i = 0; i < 4; i++) App.Click("miRedo");
+            App.Click("miUndo");
+            Assert.Equal("n2+,a", Titles(pane));
+        }
+
         [Fact]
         public void ArrowsMoveTheSelectionAndCrossIntoTheNeighbourPanes()
         {
@@ -328,6 +355,34 @@ namespace EasyTimePlanner.Tests
             Assert.True(Editing(pane));
             App.Key(Title(pane), Keys.Enter);
             Assert.Equal(start + " " + deadline, App.Run(() => pane.Tasks[0].StartDate + " " + pane.Tasks[0].Deadline));
+        }
+
+        [Fact]
+        public void TheCalendarIsTopMostWhenTheWindowIs()
+        {
+            TaskPane pane = App.Pane(3);
+            TaskListBox list = Show(pane, 0, App.Task("a"));
+            try
+            {
+                foreach (bool topMost in new[] { true, false })
+                {
+                    bool? calendarTopMost = null;
+                    // A closed calendar leaves the list unfocused where no window manager gives the focus back.
+                    App.Run(() => { App.Form.TopMost = topMost; list.Focus(); });
+                    App.Key(list, Keys.Enter);
+                    App.Run(() =>
+                    {
+                        App.Answer("CalendarForm", f => { calendarTopMost = f.TopMost; f.DialogResult = DialogResult.Cancel; });
+                        All<Button>(All<NullableDateTimePicker>(pane).Last()).First(b => b.Name == "btnCalendar").PerformClick();
+                    });
+                    App.Key(Title(pane), Keys.Escape);
+                    Assert.Equal(topMost, calendarTopMost);
+                }
+            }
+            finally
+            {
+                App.Run(() => App.Form.TopMost = false);
+            }
         }
     }
 }

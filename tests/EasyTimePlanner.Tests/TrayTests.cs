@@ -1,9 +1,11 @@
 using System;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -44,28 +46,46 @@ namespace EasyTimePlanner.Tests
             App.Click("miShow");
             App.WaitFor(() => App.Form.Visible);
 
-            // Closing with "minimize on close" set, then the global hotkey's WM_HOTKEY.
+            // Closing with "minimize on close" set, then the global hotkey.
+            ChooseHotkey(Keys.Control | Keys.Alt, Keys.K);
             App.Run(() => { App.Form.Settings.MinimizOnClose = true; App.Form.Close(); });
             App.WaitFor(() => !App.Form.Visible);
             App.Run(() => { App.Form.Settings.MinimizOnClose = false; });
-            Program.SendMessage(App.Run(() => App.Form.Handle), 0x0312, IntPtr.Zero, IntPtr.Zero);
+            Press("ctrl+alt+k");
             App.WaitFor(() => App.Form.Visible);
             Assert.False(App.Form.IsDisposed);
         }
 
         [Fact]
-        public void TheHotkeyChosenInSettingsIsRegisteredAndReleasedWhenItChanges()
+        public void TheHotkeyChosenInSettingsTogglesTheWindowAndIsReleasedWhenItChanges()
         {
             IntPtr other = new IntPtr(12345);
-            ChooseHotkey(Keys.Control | Keys.Alt, Keys.F9);
+            ChooseHotkey(Keys.Control | Keys.Alt, Keys.K);
             // The stand-in refuses a combination that is taken.
-            Assert.False(RegisterHotKey(other, 1, 3, Keys.F9));
+            Assert.False(RegisterHotKey(other, 1, 3, Keys.K));
+            Press("ctrl+alt+k");
+            App.WaitFor(() => !App.Form.Visible);
+            Press("ctrl+alt+k");
+            App.WaitFor(() => App.Form.Visible);
 
-            ChooseHotkey(Keys.Control | Keys.Shift, Keys.F8);
-            Assert.True(RegisterHotKey(other, 1, 3, Keys.F9));
-            Assert.False(RegisterHotKey(other, 2, 6, Keys.F8));
+            ChooseHotkey(Keys.Control | Keys.Shift, Keys.L);
+            Press("ctrl+alt+k");
+            Thread.Sleep(500);
+            App.Pump();
+            Assert.True(App.Run(() => App.Form.Visible));
+            Assert.True(RegisterHotKey(other, 1, 3, Keys.K));
+            Assert.False(RegisterHotKey(other, 2, 6, Keys.L));
             UnregisterHotKey(other, 1);
-            Assert.Equal((int)Keys.F8, App.Form.Settings.HotKey);
+            Assert.Equal((int)Keys.L, App.Form.Settings.HotKey);
+        }
+
+        /// <summary>
+        /// Presses a key combination with xdotool, as the user would.
+        /// </summary>
+        private static void Press(string keys)
+        {
+            using (Process xdotool = Process.Start(new ProcessStartInfo("xdotool", "key " + keys) { UseShellExecute = false }))
+                xdotool.WaitForExit();
         }
 
         private static void ChooseHotkey(Keys modifiers, Keys key)
