@@ -893,8 +893,9 @@ namespace EasyTimePlanner
             
             if (message.HWnd != IntPtr.Zero)
             {
-                // LParam packs the cursor's screen X in its low word and Y in its high word.
-                Point pt = new Point(unchecked((int) ((long) ((ulong) message.LParam)) & 0xffff), unchecked((int)((long)((ulong)message.LParam) & 0xffff0000) >> 16));
+                // LParam packs the cursor's screen X in its low word and Y in its high word, each
+                // signed: left of or above the primary monitor they are negative.
+                Point pt = new Point(unchecked((short) ((long) ((ulong) message.LParam))), unchecked((short)((long)((ulong)message.LParam) >> 16)));
                 message.HWnd = Program.WindowFromPoint((Program.POINT)pt);
                 Program.SendMessage(message.HWnd, (uint)message.Msg, message.WParam, message.LParam);
                 // The original message is emptied and true is returned, so the wheel is not
@@ -1011,18 +1012,18 @@ namespace EasyTimePlanner
         
         /// <summary>
         /// Counts the pages a print job will need from the current page settings. It uses the same
-        /// caption band and quadrant split as printDocument_PrintPage, so the "from/to" limits in
-        /// the page selection dialog match what is printed.
+        /// margin bounds, caption band and quadrant split as printDocument_PrintPage, so the
+        /// "from/to" limits in the page selection dialog match what is printed.
         /// </summary>
         public int MeasureNumPages()
         {
             using (Graphics g = printDocument.PrinterSettings.CreateMeasurementGraphics(_pageSettings,true))
             {
                 PrinterBounds bounds = new PrinterBounds(g, new Rectangle(
-                                (int)_pageSettings.PrintableArea.Left,
-                                (int)_pageSettings.PrintableArea.Top,
-                                (int)(_pageSettings.PrintableArea.Width  - _pageSettings.Margins.Left - _pageSettings.Margins.Right),
-                                (int)(_pageSettings.PrintableArea.Height - _pageSettings.Margins.Top - _pageSettings.Margins.Bottom)));
+                                _pageSettings.Margins.Left,
+                                _pageSettings.Margins.Top,
+                                _pageSettings.Bounds.Width  - _pageSettings.Margins.Left - _pageSettings.Margins.Right,
+                                _pageSettings.Bounds.Height - _pageSettings.Margins.Top - _pageSettings.Margins.Bottom));
 
                 using (Scope scope = new Scope())
                 {
@@ -1311,8 +1312,9 @@ namespace EasyTimePlanner
 	
 							// The overflow test compares against the quadrant height because
 							// positions are relative. The task is not consumed here; the outer
-							// loop retries it on the next page.
-							if (pti.posTop+pti.height>textBounds.Height)
+							// loop retries it on the next page. A task taller than the quadrant
+							// stays on the page where it is the first.
+							if (pti.posTop+pti.height>textBounds.Height && pageTasks.Count>0)
 							{
 								pageNo++;
 								y = taskTop;

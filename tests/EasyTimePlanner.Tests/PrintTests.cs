@@ -13,14 +13,14 @@ namespace EasyTimePlanner.Tests
         private static string _previewTitle;
 
         /// <summary>
-        /// Opens Print preview with the given tasks in the top left quadrant and returns how many
-        /// pages it laid out; its title goes to _previewTitle.
+        /// Opens Print preview with the given number of tasks in the top left quadrant, the first of
+        /// them titled first, and returns how many pages it laid out; its title goes to _previewTitle.
         /// </summary>
-        private static int PreviewPages(int tasks)
+        private static int PreviewPages(int tasks, string first = "task 0")
         {
             return App.Run(() =>
             {
-                App.Pane(1).Bind(Enumerable.Range(0, tasks).Select(i => App.Task("task " + i)).ToArray());
+                App.Pane(1).Bind(Enumerable.Range(0, tasks).Select(i => App.Task(i == 0 ? first : "task " + i)).ToArray());
                 for (int n = 2; n <= 4; n++) App.Pane(n).Bind(new[] { App.Task("one") });
                 // Mono lays the pages out on the preview's first paint: the answer waits for it.
                 FieldInfo printPages = typeof(MainForm).GetField("_printPages", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -53,6 +53,12 @@ namespace EasyTimePlanner.Tests
             Assert.Equal(title, _previewTitle);
             Assert.Equal(2, PreviewPages(35));
             Assert.Equal(title, _previewTitle);
+        }
+
+        [Fact]
+        public void PreviewGivesATaskTallerThanAQuadrantAPageOfItsOwn()
+        {
+            Assert.Equal(2, PreviewPages(2, string.Join(" ", Enumerable.Repeat("word", 2000))));
         }
 
         [Fact]

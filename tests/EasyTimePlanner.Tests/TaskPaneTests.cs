@@ -384,5 +384,22 @@ namespace EasyTimePlanner.Tests
                 App.Run(() => App.Form.TopMost = false);
             }
         }
+
+        [Fact]
+        public void APickerShowsItsDefaultDateAndTakesADefaultSetLater()
+        {
+            App.Run(() =>
+            {
+                using (NullableDateTimePicker picker = new NullableDateTimePicker())
+                {
+                    MaskedTextBox text = All<MaskedTextBox>(picker).First();
+                    Assert.Equal(DateTime.Today.ToShortDateString(), text.Text);
+                    picker.DefaultValue = NullableDateTimePicker.NullableDateTimePickerDefaultValue.Empty;
+                    Assert.Equal("", text.Text + picker.Value);
+                    picker.DefaultValue = NullableDateTimePicker.NullableDateTimePickerDefaultValue.Tomorrow;
+                    Assert.Equal(DateTime.Today.AddDays(1), picker.Value);
+                }
+            });
+        }
     }
 }

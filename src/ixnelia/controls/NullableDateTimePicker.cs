@@ -98,6 +98,7 @@ namespace ixnelia.controls
 			InitializeComponent();
 
 			m_value = GetDefaultValue();
+			RefreshText();
 		}
 
 		DateTime? GetDefaultValue()
@@ -152,6 +153,7 @@ namespace ixnelia.controls
 			set
 			{
 				m_format = value;
+				RefreshText();
 			}
 		}
 		
@@ -164,6 +166,7 @@ namespace ixnelia.controls
 			set
 			{
 				m_defaultValue = value; 
+				Value = GetDefaultValue();
 			}
 		}
 		private object m_lock = new object();
