@@ -895,7 +895,7 @@ namespace EasyTimePlanner
             {
                 // LParam packs the cursor's screen X in its low word and Y in its high word, each
                 // signed: left of or above the primary monitor they are negative.
-                Point pt = new Point(unchecked((short) ((long) ((ulong) message.LParam))), unchecked((short)((long)((ulong)message.LParam) >> 16)));
+                Point pt = new Point(unchecked((short)(long)message.LParam), unchecked((short)((long)message.LParam >> 16)));
                 message.HWnd = Program.WindowFromPoint((Program.POINT)pt);
                 Program.SendMessage(message.HWnd, (uint)message.Msg, message.WParam, message.LParam);
                 // The original message is emptied and true is returned, so the wheel is not
@@ -1005,9 +1005,7 @@ namespace EasyTimePlanner
         	PrintPageSelectionForm dlg = sender as PrintPageSelectionForm;
         	if (dlg==null) return;
         	
-            int maxPages = MeasureNumPages();
-        	
-        	dlg.MaxPages = maxPages;
+        	dlg.MaxPages = MeasureNumPages();
         }
         
         /// <summary>

@@ -18,7 +18,7 @@ namespace EasyTimePlanner
         {
             // Vertical scroll: forward to the parent
             if (message.Msg == WM_VSCROLL)
-                Program.PostMessage(Parent.Handle, (uint)WM_VSCROLL, new IntPtr(0), new IntPtr(0));
+                Program.PostMessage(Parent.Handle, WM_VSCROLL, new IntPtr(0), new IntPtr(0));
 
             // Mouse wheel: subscribers may cancel it
             if (message.Msg == WM_MOUSEWHEEL)

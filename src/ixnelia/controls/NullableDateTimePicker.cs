@@ -204,15 +204,15 @@ namespace ixnelia.controls
 			// The form is disposed only after SelectionStart has been read.
 			using( CalendarForm calendarForm = new CalendarForm( _topMost ) )
 			{
-				( ( CalendarForm )calendarForm ).monthCalendar.SetDate(
+				calendarForm.monthCalendar.SetDate(
 					!m_value.HasValue ? DateTime.Today : m_value.Value );
-					( ( CalendarForm )calendarForm ).Location = position;
+				calendarForm.Location = position;
 				calendarForm.BackColor = this.BackColor;
 				calendarForm.ForeColor = this.ForeColor;
 
-				if( ( ( CalendarForm )calendarForm ).ShowDialog() == DialogResult.OK )
+				if( calendarForm.ShowDialog() == DialogResult.OK )
 				{
-					this.Value = ( ( CalendarForm )calendarForm ).monthCalendar.SelectionStart;
+					this.Value = calendarForm.monthCalendar.SelectionStart;
 				}
 			}
 		}
