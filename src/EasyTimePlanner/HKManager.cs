@@ -44,15 +44,15 @@ namespace EasyTimePlanner
             _atom = GlobalAddAtom(Guid.NewGuid().ToString());//全局唯一的标识
 
             //组合功能按键
-            ModifierKey _modifiers = ModifierKey.None;
+            ModifierKey modifierKeys = ModifierKey.None;
             // Windows Forms modifier flags differ in value from the Win32 MOD_ flags, so each one
             // is mapped; a Windows-key modifier is never produced here.
-            if ((modifiers & Keys.Control) == Keys.Control) _modifiers |= ModifierKey.Control;
-            if ((modifiers & Keys.Alt) == Keys.Alt) _modifiers |= ModifierKey.Alt;
-            if ((modifiers & Keys.Shift) == Keys.Shift) _modifiers |= ModifierKey.Shift;
+            if ((modifiers & Keys.Control) == Keys.Control) modifierKeys |= ModifierKey.Control;
+            if ((modifiers & Keys.Alt) == Keys.Alt) modifierKeys |= ModifierKey.Alt;
+            if ((modifiers & Keys.Shift) == Keys.Shift) modifierKeys |= ModifierKey.Shift;
 
             //注册全局热键
-            return RegisterHotKey(_handle, _atom, _modifiers, kCode);
+            return RegisterHotKey(_handle, _atom, modifierKeys, kCode);
         }
 
         /// <summary>

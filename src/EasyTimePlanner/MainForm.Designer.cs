@@ -28,7 +28,7 @@ namespace EasyTimePlanner
         private ToolStripMenuItem miIncreaseFont;
         private ToolStripMenuItem miDecreaseFont;
         private ToolStripMenuItem miRestoreDefault;
-        private ToolStripMenuItem miSaveAs;
+        private ToolStripMenuItem miSettings;
         private ToolStripMenuItem miHelpSystem;
         private ToolStripMenuItem miHelp;
         private ToolStripSeparator toolStripSeparator4;
@@ -87,7 +87,7 @@ namespace EasyTimePlanner
 			this.miExit = new System.Windows.Forms.ToolStripMenuItem();
 			this.mainMenu = new System.Windows.Forms.MenuStrip();
 			this.miTasks = new System.Windows.Forms.ToolStripMenuItem();
-			this.miSaveAs = new System.Windows.Forms.ToolStripMenuItem();
+			this.miSettings = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
 			this.miPrinterSetup = new System.Windows.Forms.ToolStripMenuItem();
 			this.miPrintPreview = new System.Windows.Forms.ToolStripMenuItem();
@@ -256,7 +256,7 @@ namespace EasyTimePlanner
 			// miTasks
 			// 
 			this.miTasks.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-									this.miSaveAs,
+									this.miSettings,
 									this.toolStripSeparator3,
 									this.miPrinterSetup,
 									this.miPrintPreview,
@@ -266,11 +266,11 @@ namespace EasyTimePlanner
 			this.miTasks.Name = "miTasks";
 			resources.ApplyResources(this.miTasks, "miTasks");
 			// 
-			// miSaveAs
+			// miSettings
 			// 
-			this.miSaveAs.Name = "miSaveAs";
-			resources.ApplyResources(this.miSaveAs, "miSaveAs");
-			this.miSaveAs.Click += new System.EventHandler(this.miSettings_Click);
+			this.miSettings.Name = "miSettings";
+			resources.ApplyResources(this.miSettings, "miSettings");
+			this.miSettings.Click += new System.EventHandler(this.miSettings_Click);
 			// 
 			// toolStripSeparator3
 			// 

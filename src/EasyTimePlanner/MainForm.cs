@@ -16,8 +16,6 @@ namespace EasyTimePlanner
     #region Main Form
     public partial class MainForm: System.Windows.Forms.Form, IMessageFilter
 	{
-		private const int __Padding = 2;
-		
 		#region Member variables
 		private PrinterSettings _printerSettings;
 		private PageSettings _pageSettings;
@@ -133,7 +131,7 @@ namespace EasyTimePlanner
 				                MessageBoxButtons.OK,MessageBoxIcon.Error);
 			}
 		}
-        #endregion Contrusctor
+        #endregion Constructor
         
         #region Application exiting
 		
@@ -760,8 +758,8 @@ namespace EasyTimePlanner
 		private void miHelp_Click(object sender, EventArgs e)
 		{
 			// The help file is expected beside the executable.
-			String platformDir = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
-			Help.ShowHelp(this,platformDir+Path.DirectorySeparatorChar+"etp.chm");
+			String exeFolder = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
+			Help.ShowHelp(this,exeFolder+Path.DirectorySeparatorChar+"etp.chm");
 		}
 
 		#endregion Help menu

@@ -14,7 +14,7 @@ namespace EasyTimePlanner
     /// </summary>
     public partial class TaskPane: UserControl
     {
-        private const int __Padding = 2;
+        private const int ItemPadding = 2;
         private const int WM_VSCROLL = 0x115;
 
         #region Member variables
@@ -321,7 +321,7 @@ namespace EasyTimePlanner
         /// </summary>
         private Rectangle CheckBounds(Rectangle itemBounds)
         {
-            return new Rectangle(itemBounds.X + __Padding, itemBounds.Y + __Padding,
+            return new Rectangle(itemBounds.X + ItemPadding, itemBounds.Y + ItemPadding,
                                  _uncheckedImage.Width, _uncheckedImage.Height);
         }
 
@@ -334,7 +334,7 @@ namespace EasyTimePlanner
             get
             {
                 return Math.Max(1, listBox.ClientSize.Width - SystemInformation.VerticalScrollBarWidth
-                                   - _uncheckedImage.Width - 3 * __Padding);
+                                   - _uncheckedImage.Width - 3 * ItemPadding);
             }
         }
 
@@ -367,7 +367,7 @@ namespace EasyTimePlanner
             height = Math.Max(height, Font.Height);
             if (task.HasExtendedData)
                 height += _dateFont.Height;
-            e.ItemHeight = Math.Max(height, _uncheckedImage.Height) + 2 * __Padding;
+            e.ItemHeight = Math.Max(height, _uncheckedImage.Height) + 2 * ItemPadding;
         }
 
         /// <summary>
@@ -385,16 +385,16 @@ namespace EasyTimePlanner
             e.Graphics.DrawImage(task.Completed ? _checkedImage : _uncheckedImage, check);
 
             Font titleFont = task.Completed ? _completedFont : Font;
-            int left = check.Right + __Padding;
+            int left = check.Right + ItemPadding;
             int width = TitleWidth;
             float titleHeight = e.Graphics.MeasureString(task.Title, titleFont, width).Height;
             using (Brush brush = new SolidBrush(e.ForeColor))
             {
                 e.Graphics.DrawString(task.Title, titleFont, brush,
-                                      new RectangleF(left, e.Bounds.Y + __Padding, width, titleHeight));
+                                      new RectangleF(left, e.Bounds.Y + ItemPadding, width, titleHeight));
                 // The dates are drawn at points, since Mono clips a right-aligned string in a
                 // rectangle by a few pixels.
-                float dateTop = e.Bounds.Y + __Padding + titleHeight;
+                float dateTop = e.Bounds.Y + ItemPadding + titleHeight;
                 if (task.StartDate != null)
                     e.Graphics.DrawString(FormatDate(task.StartDate.Value), _dateFont, brush, left, dateTop);
                 if (task.Deadline != null)

@@ -27,7 +27,7 @@ namespace EasyTimePlanner.Tests
                     try { change((SettingsForm)f); }
                     finally { f.DialogResult = result; }
                 });
-                App.Get<ToolStripMenuItem>("miSaveAs").PerformClick();
+                App.Get<ToolStripMenuItem>("miSettings").PerformClick();
             });
         }
 

@@ -99,7 +99,7 @@ namespace EasyTimePlanner.Tests
                     settings.hotkeyEdit.HotKey = key;
                     f.DialogResult = DialogResult.OK;
                 });
-                App.Get<ToolStripMenuItem>("miSaveAs").PerformClick();
+                App.Get<ToolStripMenuItem>("miSettings").PerformClick();
             });
         }
 
