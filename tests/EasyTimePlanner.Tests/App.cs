@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -216,6 +217,22 @@ namespace EasyTimePlanner.Tests
                 }
             };
             timer.Start();
+        }
+
+        /// <summary>
+        /// Runs a command (such as xdotool, pressing keys as the user would) and returns its output.
+        /// </summary>
+        public static string Output(string command, string arguments)
+        {
+            ProcessStartInfo start = new ProcessStartInfo(command, arguments);
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            using (Process process = Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output;
+            }
         }
 
         /// <summary>

@@ -121,7 +121,7 @@ namespace EasyTimePlanner.Tests
             string opened = Path.Combine(home, "opened"), viewer = Path.Combine(home, "viewer");
             Directory.CreateDirectory(home);
             File.WriteAllText(viewer, "#!/bin/sh\necho \"$@\" > " + opened + "\n");
-            Output("chmod", "+x " + viewer);
+            App.Output("chmod", "+x " + viewer);
             string exe = typeof(MainForm).Assembly.Location;
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\"");
             start.UseShellExecute = false;
@@ -139,7 +139,7 @@ namespace EasyTimePlanner.Tests
                         window = Windows().Except(before).FirstOrDefault();
                     for (int i = 0; i < 20 && !(File.Exists(opened) && new FileInfo(opened).Length > 0); i++)
                     {
-                        Output("xdotool", "key --window " + window + " F1");
+                        App.Output("xdotool", "key --window " + window + " F1");
                         System.Threading.Thread.Sleep(500);
                     }
                     Assert.Equal(Path.Combine(Path.GetDirectoryName(exe), "etp.chm"), File.ReadAllText(opened).Trim());
@@ -154,20 +154,7 @@ namespace EasyTimePlanner.Tests
 
         private static string[] Windows()
         {
-            return Output("xdotool", "search --onlyvisible --name ^EasyTimePlanner").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
-        }
-
-        private static string Output(string command, string arguments)
-        {
-            ProcessStartInfo start = new ProcessStartInfo(command, arguments);
-            start.UseShellExecute = false;
-            start.RedirectStandardOutput = true;
-            using (Process process = Process.Start(start))
-            {
-                string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return output;
-            }
+            return App.Output("xdotool", "search --onlyvisible --name ^EasyTimePlanner").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
@@ -51,7 +50,7 @@ namespace EasyTimePlanner.Tests
             App.Run(() => { App.Form.Settings.MinimizOnClose = true; App.Form.Close(); });
             App.WaitFor(() => !App.Form.Visible);
             App.Run(() => { App.Form.Settings.MinimizOnClose = false; });
-            Press("ctrl+alt+k");
+            App.Output("xdotool", "key ctrl+alt+k");
             App.WaitFor(() => App.Form.Visible);
             Assert.False(App.Form.IsDisposed);
         }
@@ -63,13 +62,13 @@ namespace EasyTimePlanner.Tests
             ChooseHotkey(Keys.Control | Keys.Alt, Keys.K);
             // The stand-in refuses a combination that is taken.
             Assert.False(RegisterHotKey(other, 1, 3, Keys.K));
-            Press("ctrl+alt+k");
+            App.Output("xdotool", "key ctrl+alt+k");
             App.WaitFor(() => !App.Form.Visible);
-            Press("ctrl+alt+k");
+            App.Output("xdotool", "key ctrl+alt+k");
             App.WaitFor(() => App.Form.Visible);
 
             ChooseHotkey(Keys.Control | Keys.Shift, Keys.L);
-            Press("ctrl+alt+k");
+            App.Output("xdotool", "key ctrl+alt+k");
             Thread.Sleep(500);
             App.Pump();
             Assert.True(App.Run(() => App.Form.Visible));
@@ -77,15 +76,6 @@ namespace EasyTimePlanner.Tests
             Assert.False(RegisterHotKey(other, 2, 6, Keys.L));
             UnregisterHotKey(other, 1);
             Assert.Equal((int)Keys.L, App.Form.Settings.HotKey);
-        }
-
-        /// <summary>
-        /// Presses a key combination with xdotool, as the user would.
-        /// </summary>
-        private static void Press(string keys)
-        {
-            using (Process xdotool = Process.Start(new ProcessStartInfo("xdotool", "key " + keys) { UseShellExecute = false }))
-                xdotool.WaitForExit();
         }
 
         private static void ChooseHotkey(Keys modifiers, Keys key)
